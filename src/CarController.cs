@@ -14,7 +14,7 @@ public class CarController : MonoBehaviour
 
 	void Start()
 	{
-		init = transform.position;
+		init = start = target = transform.position;
 		phase = 1;
 	}
 

@@ -109,7 +109,7 @@ public class DemoController : MonoBehaviour
 
 		// The camera moves from CameraStart to CameraEnd across the span until the next scene
 		// starts; on the last scene it takes 303 s.
-		if (currentScene != nextScene) {
+		if (lastScene || currentScene != nextScene) {
 			float lerpDurationS = currentTime - currentScene.startTimeS;
 			float lerpSpanS = lastScene ? 303 : (nextScene.startTimeS - currentScene.startTimeS);
 			float lerpAlpha = lerpDurationS / lerpSpanS;

@@ -39,21 +39,23 @@ public class ScriptTests
 		scene.SceneStartTimeAudition = start;
 		scene.CameraStart = cameraStart;
 		scene.CameraEnd = cameraEnd;
+		scene.gameObject.SetActive(false);
 		return scene;
 	}
 
 	static DemoController Demo()
 	{
+		SceneController[] scenes = {
+			Scene("0:00.000", new Vector3(0, 0, 0), new Vector3(10, 0, 0)),
+			Scene("0:05.000", new Vector3(0, 10, 0), new Vector3(303, 10, 0))
+		};
 		DemoController demo = Add<DemoController>("Demo");
+		demo.Scenes = scenes;
 		demo.gameObject.AddComponent<AudioSource>();
 		demo.MusicClips = new[] { new AudioClip(8), new AudioClip(8), new AudioClip(8) };
 		demo.BlackOut = new GameObject("Black-out");
 		demo.BlackOut.AddComponent<Renderer>();
 		demo.MainCam = Add<Camera>("Camera");
-		demo.Scenes = new[] {
-			Scene("0:00.000", new Vector3(0, 0, 0), new Vector3(10, 0, 0)),
-			Scene("0:05.000", new Vector3(0, 10, 0), new Vector3(303, 10, 0))
-		};
 		return demo;
 	}
 
@@ -96,6 +98,8 @@ public class ScriptTests
 		Until(music, 5.25f);
 		Assert.False(first.activeSelf);
 		Assert.True(second.activeSelf);
+		Until(music, 6.5f);
+		Assert.Equal(1.5f, demo.MainCam.transform.position.x, 0.01f);
 
 		while (Engine.Frame(Step) && Time.time < 30) { }
 		Assert.False(music.isPlaying);
@@ -225,6 +229,26 @@ public class ScriptTests
 			Assert.Equal(second % 1 < 0.5f, auto.GameObjectA.activeSelf);
 			Assert.NotEqual(timed.GameObjectA.activeSelf, timed.GameObjectB.activeSelf);
 			Assert.NotEqual(auto.GameObjectA.activeSelf, auto.GameObjectB.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void CarDrivesAroundWhereItIsPlaced()
+	{
+		CarController car = Add<CarController>("Car");
+		car.transform.position = new Vector3(50, 50, 3);
+		Vector3 last = car.transform.position;
+
+		for (int frame = 0; frame < 200; frame++) {
+			Engine.Frame(Step);
+			Vector3 position = car.transform.position;
+			Assert.InRange(position.x, 49, 51);
+			Assert.InRange(position.y, 49, 51);
+			Assert.Equal(3, position.z);
+			if (frame % 50 == 49) {
+				Assert.NotEqual(last, position);
+				last = position;
+			}
 		}
 	}
 
