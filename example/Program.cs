@@ -31,10 +31,14 @@ class Program
 		demo.MusicClips = new[] { new AudioClip(30), new AudioClip(35), new AudioClip(40) };
 		demo.BlackOut = blackOut;
 		demo.MainCam = camera;
-		GameObject street = Scene("Street", "0:00.000", new Vector3(0, 2, -10), new Vector3(10, 2, -10)).gameObject;
-		GameObject cinema = Scene("Cinema", "0:10.000", new Vector3(0, 1, -5), new Vector3(0, 1, -2)).gameObject;
-		GameObject party = Scene("Party", "0:20.000", new Vector3(0, 5, -20), new Vector3(303, 5, -20)).gameObject;
-		demo.Scenes = new[] { street.GetComponent<SceneController>(), cinema.GetComponent<SceneController>(), party.GetComponent<SceneController>() };
+		demo.Scenes = new[] {
+			Scene("Street", "0:00.000", new Vector3(0, 2, -10), new Vector3(10, 2, -10)),
+			Scene("Cinema", "0:10.000", new Vector3(0, 1, -5), new Vector3(0, 1, -2)),
+			Scene("Party", "0:20.000", new Vector3(0, 5, -20), new Vector3(303, 5, -20))
+		};
+		GameObject street = demo.Scenes[0].gameObject;
+		GameObject cinema = demo.Scenes[1].gameObject;
+		GameObject party = demo.Scenes[2].gameObject;
 
 		GameObject[] props = new[] { "Dancer", "Light A", "Light B", "Screen", "Sign", "Crowd", "Balloon" }.Select(name => new GameObject(name)).ToArray();
 
