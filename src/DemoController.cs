@@ -54,7 +54,7 @@ public class DemoController : MonoBehaviour
 	void Start()
 	{	
 		// Seeking after PlayDelayed lets the editor start the song partway through.
-		musicSource.PlayDelayed((float)InitialDelayS);
+		musicSource.PlayDelayed(InitialDelayS);
 		if (DebugStartTimeS > 0.0f) {
 			musicSource.time = DebugStartTimeS;
 		}
